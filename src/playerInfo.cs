@@ -1,0 +1,29 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Keeps the static bone and meat counts in sync with PlayerPrefs so they survive between sessions.
+/// </summary>
+public class playerInfo : MonoBehaviour {
+	public static int bonesCollected;
+	public static int meatCollected;
+	int b;
+	int m;
+	
+	void Start(){
+		// A missing key reads as 0, so a first run starts both counts at zero.
+		bonesCollected = PlayerPrefs.GetInt ("bones");
+		meatCollected = PlayerPrefs.GetInt ("meat");
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		b = bonesCollected;
+		m = meatCollected;
+		// Writes and saves every frame, so any change to the statics is persisted without an
+		// explicit save call.
+		PlayerPrefs.SetInt ("bones", b);
+		PlayerPrefs.SetInt ("meat", m);
+		PlayerPrefs.Save ();
+	}
+}
