@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class bones : MonoBehaviour {
+    public static bool b1;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class pn1 : MonoBehaviour {
+    public static bool p_1;
+}
