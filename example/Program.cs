@@ -56,11 +56,8 @@ while ((line = Console.ReadLine()) != null)
     (float x, float y)? tap = null;
     switch (word.FirstOrDefault())
     {
-        case "enter" when target != null:
-            target.SendMessage("OnTriggerEnter", ColliderTagged(word.Length > 2 ? word[2] : "Player"));
-            break;
-        case "exit" when target != null:
-            target.SendMessage("OnTriggerExit", ColliderTagged(word.Length > 2 ? word[2] : "Player"));
+        case "enter" or "exit" when target != null:
+            target.SendMessage(word[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", ColliderTagged(word.Length > 2 ? word[2] : "Player"));
             break;
         case "tap":
             tap = (float.Parse(word[1]), float.Parse(word[2]));
