@@ -7,8 +7,6 @@ using UnityEngine;
 public class playerInfo : MonoBehaviour {
 	public static int bonesCollected;
 	public static int meatCollected;
-	int b;
-	int m;
 	
 	void Start(){
 		// A missing key reads as 0, so a first run starts both counts at zero.
@@ -18,12 +16,10 @@ public class playerInfo : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		b = bonesCollected;
-		m = meatCollected;
 		// Writes and saves every frame, so any change to the statics is persisted without an
 		// explicit save call.
-		PlayerPrefs.SetInt ("bones", b);
-		PlayerPrefs.SetInt ("meat", m);
+		PlayerPrefs.SetInt ("bones", bonesCollected);
+		PlayerPrefs.SetInt ("meat", meatCollected);
 		PlayerPrefs.Save ();
 	}
 }
