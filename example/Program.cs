@@ -1,4 +1,4 @@
-// The start: does the Unity player's part on the stand-in in stubs/. It builds the scene in code,
+// Does the Unity player's part on the stand-in in stubs/. It builds the scene in code,
 // reads one event a line from standard input, runs a frame after each and prints what a player
 // would see then.
 using System;

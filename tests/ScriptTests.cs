@@ -10,12 +10,12 @@ using Xunit;
 // Each test builds the few objects it needs, as example/ does, and drives them through the
 // stand-in's frames and SendMessage. The scripts share static state, so each test sets the
 // statics it relies on.
-public class JobTests
+public class ScriptTests
 {
     // Inside every portal's activate button.
     static readonly (float, float) buttonPoint = (300, 220);
 
-    public JobTests()
+    public ScriptTests()
     {
         PlayerLoop.NewScene();
         SceneManager.loaded = -1;
